@@ -1,0 +1,13 @@
+using System.Security;
+
+namespace Twitter
+{
+	/// <summary>
+	/// Token pair returned by the request-token step.
+	/// </summary>
+	public class RequestTokenResponse
+	{
+		public string Token { get; set; }
+		public string TokenSecret { get; set; }
+	}
+}
