@@ -17,8 +17,14 @@ public class GameTitleScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
-
+		timer += Time.deltaTime;
+		// The clip's end calls EndAnimation, which clears the bool again.
+		if(timer >= time)
+		{
+			anim.SetBool(Random.Range(0,2) == 0 ? "First" : "Second", true);
+			time = Random.Range(5,10);
+			timer = 0;
+		}
 	}
 	
 	public void EndAnimation()

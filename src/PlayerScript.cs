@@ -455,7 +455,7 @@ public class PlayerScript : MonoBehaviour {
 		// A held, unused shield absorbs one meteor and is used up instead of the ship.
 		if(isBonus && currBonusType == BonusScript.BonusType.Shield)
 		{
-			otherMeteor.GetComponent<MeteorScript>().DestroyMeteor(showParticle: true);
+			otherMeteor.GetComponent<MeteorScript>().DestroyMeteor(byBonus: true);
 			isBonus = false;
 			playerBonusAnimator.SetBool("Shield", false);
 			return;

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class superWordsScript : MonoBehaviour
+{
+    public enum superwordsType {soclose, perfect}
+
+    Animator anim;
+    superwordsType curType = superwordsType.soclose;
+
+    private void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
+    public void SetType(superwordsType type)
+    {
+        curType = type;
+    }
+
+    private void Update()
+    {
+        switch (curType)
+        {
+            case superwordsType.soclose:
+                anim.SetBool("soclose", true);
+                break;
+
+            case superwordsType.perfect:
+                anim.SetBool("perfect", true);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Called by an animation event at the end of the words' clip.
+    /// </summary>
+    void SuperWordsDestroy()
+    {
+        Destroy(gameObject);
+    }
+}
