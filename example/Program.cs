@@ -39,6 +39,7 @@ public static class Example
 	public static bool Command(string line)
 	{
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string name = string.Join(" ", word.Skip(1));
 		switch (word.Length == 0 ? "" : word[0])
 		{
 		case "":
@@ -46,10 +47,10 @@ public static class Example
 		case "wait":
 			return Frames(int.Parse(word[1]));
 		case "tap":
-			GameObject target = GameObject.Find(word[1]);
+			GameObject target = GameObject.Find(name);
 			if (target == null)
 			{
-				Console.WriteLine("no " + word[1]);
+				Console.WriteLine("no " + name);
 				return true;
 			}
 			Vector3 at = target.transform.position;
@@ -79,14 +80,14 @@ public static class Example
 			Input.SetAcceleration(new Vector3(Number(word[1]), Number(word[2]), 0));
 			return true;
 		case "where":
-			GameObject found = GameObject.Find(word[1]);
+			GameObject found = GameObject.Find(name);
 			if (found == null)
 			{
-				Console.WriteLine("no " + word[1]);
+				Console.WriteLine("no " + name);
 			}
 			else
 			{
-				Console.WriteLine(word[1] + " at " + found.transform.position + (found.renderer == null ? "" : found.renderer.enabled ? ", shown" : ", hidden"));
+				Console.WriteLine(name + " at " + found.transform.position + (found.renderer == null ? "" : found.renderer.enabled ? ", shown" : ", hidden"));
 			}
 			return true;
 		default:

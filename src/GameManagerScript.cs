@@ -59,10 +59,12 @@ public class GameManagerScript : MonoBehaviour {
 		set
 		{
 			// The assigned value is ignored: any set starts the game and hides the title and menu
-			// buttons.
+			// buttons, whose colliders would otherwise catch taps meant for the ship.
 			isStartGame = true;
 			GameObject.Find("GoButton").renderer.enabled = false;
+			GameObject.Find("GoButton").collider2D.enabled = false;
 			GameObject.Find("HelpButton").renderer.enabled = false;
+			GameObject.Find("HelpButton").collider2D.enabled = false;
 			GameObject.Find("GameTitle").renderer.enabled = false;
 		}
 	}

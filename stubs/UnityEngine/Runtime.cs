@@ -169,7 +169,7 @@ namespace UnityEngine
 		/// <summary>Registers a level: a builder that makes its objects with new GameObject.</summary>
 		public static void AddLevel(Action build) { levels.Add(build); }
 
-		/// <summary>Clears the scene and builds the level at once.</summary>
+		/// <summary>Clears the scene and builds the level at once, from the input as it stands.</summary>
 		public static void Load(int index)
 		{
 			roots.Clear();
@@ -177,6 +177,7 @@ namespace UnityEngine
 			touching.Clear();
 			pendingLevel = -1;
 			loadedLevel = index;
+			Input.EndFrame();
 			levels[index]();
 		}
 
@@ -187,7 +188,8 @@ namespace UnityEngine
 			return gameObject;
 		}
 
-		internal static List<GameObject> All()
+		/// <summary>Every object in the scene, parents before their children.</summary>
+		public static List<GameObject> All()
 		{
 			List<GameObject> all = new List<GameObject>();
 			foreach (GameObject root in roots.ToList())
