@@ -20,7 +20,9 @@ public class BonusTests : Scene
 	[Fact]
 	public void ABonusAppearsAfterThreeSecondsAboveTheTopFallsShowingItsTypeAndGoesBelowTheScreen()
 	{
-		Run("tap GoButton", "wait 178");
+		Run("tap GoButton");
+		Find("Player").transform.position = new Vector3(0, -30, 0);
+		Run("wait 176");
 		Assert.Null(Find("Bonus(Clone)"));
 		Run("wait 4");
 		Script<MeteorManagerScript>("MeteorManager").isRestart = true;
@@ -29,7 +31,7 @@ public class BonusTests : Scene
 		Assert.InRange(y, 5.9f, 6f);
 		Run("wait 60");
 		Assert.Equal(y - 1, bonus.transform.position.y, 2);
-		Assert.Single(new[] { "Bomb", "2c", "Shield", "Time" }.Where(bonus.GetComponent<Animator>().GetBool));
+		Assert.Single(new[] { "Bomb", "2c", "Shield", "Time" }, bonus.GetComponent<Animator>().GetBool);
 		bonus.transform.position = new Vector3(bonus.transform.position.x, -4.99f, 0);
 		Run("wait 2");
 		Assert.Null(Find("Bonus(Clone)"));
