@@ -19,16 +19,8 @@ public class superWordsScript : MonoBehaviour
 
     private void Update()
     {
-        switch (curType)
-        {
-            case superwordsType.soclose:
-                anim.SetBool("soclose", true);
-                break;
-
-            case superwordsType.perfect:
-                anim.SetBool("perfect", true);
-                break;
-        }
+        // The animator's bools are named as the types.
+        anim.SetBool(curType.ToString(), true);
     }
 
     /// <summary>

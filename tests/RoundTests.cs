@@ -5,6 +5,14 @@ using Xunit;
 
 public class RoundTests : Scene
 {
+	/// <summary>The ship's speed along x over the next frame, in units a second.</summary>
+	static float SpeedX()
+	{
+		float x = At("Player").x;
+		Run("wait 1");
+		return (At("Player").x - x) * 60;
+	}
+
 	static int Running { get { return All("Meteor(Clone)").Count(meteor => meteor.GetComponent<MeteorScript>().GetSetIsRun); } }
 
 	[Fact]
@@ -56,9 +64,7 @@ public class RoundTests : Scene
 		StartQuietRound();
 		Vector3 ship = At("Player");
 		Run($"swipe {ship.x + 0.5f} {ship.y} {ship.x + 3.5f} {ship.y} 3", "wait 1");
-		float x = At("Player").x;
-		Run("wait 1");
-		Assert.InRange((At("Player").x - x) * 60, 3.5f, 7f);
+		Assert.InRange(SpeedX(), 3.5f, 7f);
 		Assert.True(Shown("NewBlue") && Shown("NewGreen") && Shown("NewPurlp"));
 		float alpha = Find("NewGreen").renderer.material.color.a;
 		Run("wait 10");
@@ -73,9 +79,7 @@ public class RoundTests : Scene
 		StartQuietRound();
 		Vector3 ship = At("Player");
 		Run($"hold {ship.x + 3} {ship.y} 30", "wait 1");
-		float x = At("Player").x;
-		Run("wait 1");
-		Assert.True((At("Player").x - x) * 60 <= 3.001f);
+		Assert.True(SpeedX() <= 3.001f);
 		Assert.False(Shown("NewBlue"));
 	}
 
