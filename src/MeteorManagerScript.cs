@@ -99,7 +99,7 @@ public class MeteorManagerScript : MonoBehaviour {
 			}
 			
 			// Created above the screen at y = 10 and inactive until its timer fires.
-			superMeteorObject = (GameObject)Instantiate(superMeteor, new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x) - 1.7f, 10, 0), Quaternion.identity);
+			superMeteorObject = (GameObject)Instantiate(superMeteor, new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x - 1.7f), 10, 0), Quaternion.identity);
 			superMeteorObject.GetComponent<SuperMeteorScript>().meteorManagerScript = gameObject;
 		}
 		
@@ -128,7 +128,7 @@ public class MeteorManagerScript : MonoBehaviour {
 		{
 			timerForBonus = 0;
 			
-			GameObject bonusCreated = (GameObject)Instantiate(bonus,new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x) - 1.7f, gameManagerScript.GetCameraSize.y + 2, 0), Quaternion.identity);
+			GameObject bonusCreated = (GameObject)Instantiate(bonus,new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x - 1.7f), gameManagerScript.GetCameraSize.y + 2, 0), Quaternion.identity);
 			// A new System.Random each time is seeded from the clock; Next(0,4) gives 0..3, one
 			// value per bonus type.
 			System.Random rand = new System.Random();
@@ -151,7 +151,7 @@ public class MeteorManagerScript : MonoBehaviour {
 				timerForSuperMeteor = 0;
 				Debug.Log("SuperMeteor is Created!!!");
 				
-				superMeteorObject.transform.position = new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x) - 1.7f, gameManagerScript.GetCameraSize.y + 2, 0);
+				superMeteorObject.transform.position = new Vector3(Random.Range(-gameManagerScript.GetCameraSize.x + 1.7f, gameManagerScript.GetCameraSize.x - 1.7f), gameManagerScript.GetCameraSize.y + 2, 0);
 				
 				isSuperMeteor = true;
 				superMeteorObject.GetComponent<SuperMeteorScript>().GetSetIsActive = true;

@@ -186,6 +186,8 @@ public class MeteorScript : MonoBehaviour
 					float sizeBubble = gameManagerScript.GetTimerTimeSlow / gameManagerScript.GetTimeTimeSlow;
 					meteorBonusTimeSlowAnimator.SetBool("TimeSlow", true);
 					meteorBonusDoublePointsAnimator.SetBool("DoublePoints", false);
+					meteorBonusDoublePointsObject.renderer.enabled = false;
+					isDoublePoints = false;
 					curSpeed = slowSpeed;
 					meteorBonusTimeSlowObject.transform.localScale = new Vector3(1f - sizeBubble,
 					                                                           1f - sizeBubble, 
@@ -372,6 +374,7 @@ public class MeteorScript : MonoBehaviour
 			if (gameManagerScript.GetIsDoublePoints) 
 			{
 				objDouble = (GameObject)Instantiate (points, transform.position, Quaternion.identity);
+				objDouble.GetComponent <PointsScript> ().SetPointType (PointsScript.PointsType.x2);
 				gameManagerScript.myScore += 60;
 			}
 			else gameManagerScript.myScore += 30;

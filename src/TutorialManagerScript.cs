@@ -136,8 +136,8 @@ public class TutorialManagerScript : MonoBehaviour {
 			{
 				Debug.Log("Leave first Page");
 
-				tutorialWindows[2].GetComponent<TutorialWindowScript>().Move(new Vector3(13.5f, 0, 0), 1.5f, true);
-				tutorialWindows[3].GetComponent<TutorialWindowScript>().Move(new Vector3(10, 0, 0), 1.5f, true);
+				tutorialWindows[2].GetComponent<TutorialWindowScript>().Move(new Vector3(10, 0, 0), 1.5f, true);
+				tutorialWindows[3].GetComponent<TutorialWindowScript>().Move(new Vector3(13.5f, 0, 0), 1.5f, true);
 
 				tutorialWindows[2].GetComponent<TutorialWindowScript>().GetSetIsShow = false;
 				tutorialWindows[3].GetComponent<TutorialWindowScript>().GetSetIsShow = false;

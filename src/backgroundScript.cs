@@ -33,9 +33,9 @@ public class backgroundScript : MonoBehaviour {
 		
 		for(int i = 0; i < 4; i++)
 		{
-			// Comets start on the left, matching the default left = true in cometScript; they take
-			// their random side only after their first restart.
-			GameObject comet_1 = (GameObject)Instantiate(comet, new Vector3(Random.Range(-4.0f, 1.0f) ,Random.Range(3.0f,6.0f), 1), Quaternion.identity);
+			// Comets start on the right, as a restart places those moving left, matching the default
+			// left = true in cometScript; they take their random side only after their first restart.
+			GameObject comet_1 = (GameObject)Instantiate(comet, new Vector3(Random.Range(-1.0f, 4.0f) ,Random.Range(3.0f,6.0f), 1), Quaternion.identity);
 		}
 		
 		for(int i =0; i<6;i++)

@@ -89,6 +89,22 @@ public class BonusTests : Scene
 	}
 
 	[Fact]
+	public void DoublePointsEndingDuringTimeSlowEndsForTheFallingMeteorsToo()
+	{
+		StartQuietRound();
+		Player.SetBonusType(BonusScript.BonusType.DoublePoints);
+		Run("tap Player");
+		Player.SetBonusType(BonusScript.BonusType.TimeSlow);
+		Run("wait 120", "tap Player", "wait 150");
+		MeteorScript meteor = Release(4, -4.2f, 0, -4);
+		Run("wait 36");
+		Assert.False(meteor.transform.FindChild("DoublePointsBubble").gameObject.renderer.enabled);
+		Assert.True(meteor.transform.FindChild("TimeSlowBubble").gameObject.renderer.enabled);
+		Run("wait 30");
+		Assert.Equal(10, Score);
+	}
+
+	[Fact]
 	public void TimeSlowQuartersTheMeteorsSpeedWithABubbleForFiveSeconds()
 	{
 		StartQuietRound();
