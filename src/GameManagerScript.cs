@@ -120,8 +120,8 @@ public class GameManagerScript : MonoBehaviour {
 		restartTextStyle.font = (Font) Resources.Load("zeroes one");
 		
 		//TRSMatrix will contain the translation, rotation, scaling data
-		float width_ratio = (float)screen_width/native_width;
-		float height_ratio = (float)screen_height/native_height;
+		float width_ratio = screen_width/native_width;
+		float height_ratio = screen_height/native_height;
 		float ratio;
 		// The ratio keeps the aspect: on a wider screen height decides, so 1728x1080 gives ratio
 		// 2.25 and an x offset of (1728-1944)/2 = -108.

@@ -26,9 +26,7 @@ public class PlayerScript : MonoBehaviour {
 	private int curTurboTime = 0;
 	private float turboCurStartSpeed;
 
-	private Vector3 mousePosDelta = (Vector2)new Vector2(0.0f, 0.0f);
-	private Vector3 tmp1;
-	private float tmp2;
+	private Vector3 mousePosDelta = new Vector2(0.0f, 0.0f);
 
 	private Animator anim;
 
@@ -160,8 +158,6 @@ public class PlayerScript : MonoBehaviour {
 		Vector3 newPosition = new Vector3(this.transform.position.x + curspeed.x*Time.deltaTime, this.transform.position.y + curspeed.y*Time.deltaTime, this.transform.position.z);
 		this.transform.position = newPosition;
 		
-		Vector3 realpos = newPosition;
-
 		curframespeedinc.Set(0.0f, 0.0f);
 		if(isTurbo)
 		{
@@ -206,8 +202,7 @@ public class PlayerScript : MonoBehaviour {
 				// Eased fraction turned into a fade weight: 1 at full boost, falling toward 0 as
 				// speed nears the usual max, so the afterimages dim as the boost dies.
 				float alpha = Easing.EaseIn(t, EasingType.Quadratic);
-				float tmp = Mathf.Lerp(1.0f, 0.0f, alpha);
-				t = tmp;
+				t = Mathf.Lerp(1.0f, 0.0f, alpha);
 			}
 			Color col;
 			col = newGreen.renderer.material.color;
@@ -248,7 +243,7 @@ public class PlayerScript : MonoBehaviour {
 			Vector3 newPos = Input.mousePosition;
 			mousePosDelta = Camera.main.ScreenToWorldPoint(newPos) - lastMousePos;
 			lastMousePos = Camera.main.ScreenToWorldPoint(newPos);
-			tapLength = Mathf.Sqrt(Mathf.Pow(Camera.main.ScreenToWorldPoint(newPos).x - realpos.x, 2)  + Mathf.Pow(Camera.main.ScreenToWorldPoint(newPos).y - realpos.y, 2));
+			tapLength = Mathf.Sqrt(Mathf.Pow(Camera.main.ScreenToWorldPoint(newPos).x - newPosition.x, 2)  + Mathf.Pow(Camera.main.ScreenToWorldPoint(newPos).y - newPosition.y, 2));
 			speedVector = new Vector2 (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - this.transform.position.x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y - this.transform.position.y);
 			anim.SetBool("Up", false);
 	        anim.SetBool("Left", false);
@@ -307,7 +302,6 @@ public class PlayerScript : MonoBehaviour {
 				float eps = 0.30f;
 				float c = 1.0f;
 				Vector2 tmpa = new Vector2 (mousePosDelta.x, mousePosDelta.y);
-				tmp1 = (Vector3)tmpa;
 				// A release only counts as a swipe when the last frame's drag was long enough;
 				// slow releases give no boost.
 				if (tmpa.sqrMagnitude > eps) {
@@ -317,7 +311,6 @@ public class PlayerScript : MonoBehaviour {
 					// Projection of the last drag onto the direction from ship to finger, so only
 					// swipes away from the ship boost.
 					float scalarProd = Vector2.Dot(tmpb, tmpa);
-					tmp2 = scalarProd;
 					if (scalarProd > eps) {
 						// Boost speed grows with swipe strength: projection 1.3 gives (1.3 - 0.3 +
 						// 1) * 2.5 + 3 = 8, clamped to turboMaxSpeed 7.

@@ -17,17 +17,17 @@ public class backgroundScript : MonoBehaviour {
 		// play objects.
 		for(int i = 0; i < 24; i++)
 		{
-			GameObject star_r = (GameObject)Instantiate(starR, new Vector3(Random.Range(-6.4f, 6.4f) ,Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
+			Instantiate(starR, new Vector3(Random.Range(-6.4f, 6.4f) ,Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
 		}
 		
 		for(int i = 0; i < 24; i++)
 		{
-			GameObject star_g = (GameObject)Instantiate(starG, new Vector3(Random.Range(-6.4f, 6.4f), Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
+			Instantiate(starG, new Vector3(Random.Range(-6.4f, 6.4f), Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
 		}
 		
 		for(int i = 0; i < 24; i++)
 		{
-			GameObject star_b = (GameObject)Instantiate(starB, new Vector3(Random.Range(-6.4f, 6.4f), Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
+			Instantiate(starB, new Vector3(Random.Range(-6.4f, 6.4f), Random.Range(-4.0f,4.0f), 1), Quaternion.identity);
 		}
 		
 		
@@ -35,7 +35,7 @@ public class backgroundScript : MonoBehaviour {
 		{
 			// Comets start on the right, as a restart places those moving left, matching the default
 			// left = true in cometScript; they take their random side only after their first restart.
-			GameObject comet_1 = (GameObject)Instantiate(comet, new Vector3(Random.Range(-1.0f, 4.0f) ,Random.Range(3.0f,6.0f), 1), Quaternion.identity);
+			Instantiate(comet, new Vector3(Random.Range(-1.0f, 4.0f) ,Random.Range(3.0f,6.0f), 1), Quaternion.identity);
 		}
 		
 		for(int i =0; i<6;i++)
