@@ -37,7 +37,7 @@ public class MeteorManagerScript : MonoBehaviour {
 	
 	//Pool
 	private List<GameObject> meteorActiveList = new List<GameObject>();
-	private Stack<GameObject> meteorDisactiveList = new Stack<GameObject>();
+	private Stack<GameObject> meteorInactiveList = new Stack<GameObject>();
 	public List<GameObject> getMeteorList{get{return meteorActiveList;}}
 
 	// Use this for initialization
@@ -93,7 +93,7 @@ public class MeteorManagerScript : MonoBehaviour {
 				// The pool starts with 40 meteors parked off screen at x = 10. All of them are in
 				// the active list, so DestroyAllMeteors reaches every meteor.
 				GameObject meteorCreated = (GameObject)Instantiate(meteor, new Vector3(10, gameManagerScript.GetCameraSize.y + 1, 0), Quaternion.identity);
-				meteorDisactiveList.Push(meteorCreated);
+				meteorInactiveList.Push(meteorCreated);
 				meteorActiveList.Add(meteorCreated);
 				meteorCreated.GetComponent<MeteorScript>().player = player;
 			}
@@ -108,14 +108,14 @@ public class MeteorManagerScript : MonoBehaviour {
 		
 		float delta = Time.deltaTime;
 		
-		Debug.Log("DisactiveList count: " + meteorDisactiveList.Count);
+		Debug.Log("DisactiveList count: " + meteorInactiveList.Count);
 		
 		timerCreateMeteor += delta;
 		// With an empty pool the timer keeps running, and a meteor is released the moment one is
 		// returned.
-		if(timerCreateMeteor > timeCreateMeteor && meteorDisactiveList.Count > 0)
+		if(timerCreateMeteor > timeCreateMeteor && meteorInactiveList.Count > 0)
 		{
-			GameObject meteorCreated = meteorDisactiveList.Pop();
+			GameObject meteorCreated = meteorInactiveList.Pop();
 			// Int overload, so x is a whole number from -5 to 4.
 			meteorCreated.transform.position = new Vector3(Random.Range(-5,5), gameManagerScript.GetCameraSize.y + 1, 0);
 			meteorCreated.GetComponent<MeteorScript>().GetSetIsRun = true;
@@ -172,8 +172,8 @@ public class MeteorManagerScript : MonoBehaviour {
 	/// <summary>
 	/// Returns a meteor to the pool; it stays in the active list.
 	/// </summary>
-	public void DisactiveMeteor(GameObject meteor)
+	public void DeactivateMeteor(GameObject meteor)
 	{
-		meteorDisactiveList.Push(meteor);
+		meteorInactiveList.Push(meteor);
 	}
 }

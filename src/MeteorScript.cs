@@ -394,6 +394,6 @@ public class MeteorScript : MonoBehaviour
 		isRun = false;
 		Restart ();
 		transform.position = new Vector3(10f, gameManagerScript.GetCameraSize.y + 1f, 0f);
-		meteorManagerScript.DisactiveMeteor (gameObject);
+		meteorManagerScript.DeactivateMeteor (gameObject);
 	}
 }
