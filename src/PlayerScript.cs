@@ -56,11 +56,11 @@ public class PlayerScript : MonoBehaviour {
 
 	private GameObject newBlue;
 	private GameObject newGreen;
-	private GameObject newPurlp;
+	private GameObject newPurple;
 
 	private TutorialManagerScript tutorialManagerScript;
 
-	private Queue<Vector3> lastPoss;
+	private Queue<Vector3> lastPositions;
 	private Vector3 lastMousePos;
 	private Vector2 speedVector;
 	
@@ -95,9 +95,9 @@ public class PlayerScript : MonoBehaviour {
 
 		newBlue = transform.FindChild ("NewBlue").gameObject;
 		newGreen = transform.FindChild ("NewGreen").gameObject;
-		newPurlp = transform.FindChild ("NewPurlp").gameObject;
+		newPurple = transform.FindChild ("NewPurlp").gameObject;
 		tutorialManagerScript = tutorialManager.GetComponent<TutorialManagerScript>();
-		lastPoss = new Queue<Vector3> ();
+		lastPositions = new Queue<Vector3> ();
 	}
 
 	/// <summary>
@@ -148,7 +148,7 @@ public class PlayerScript : MonoBehaviour {
 
 			newBlue.renderer.enabled = false;
 			newGreen.renderer.enabled = false;
-			newPurlp.renderer.enabled = false;
+			newPurple.renderer.enabled = false;
 			return;
 		}
 
@@ -164,21 +164,21 @@ public class PlayerScript : MonoBehaviour {
 			// Padding with the current position on the first turbo frame keeps seven entries, so
 			// ElementAt(4), (2) and (0) never go out of range.
 			do {
-				lastPoss.Enqueue(this.transform.position);
-			} while (lastPoss.Count < 7);
-			while (lastPoss.Count > 7) {
-				lastPoss.Dequeue ();
+				lastPositions.Enqueue(this.transform.position);
+			} while (lastPositions.Count < 7);
+			while (lastPositions.Count > 7) {
+				lastPositions.Dequeue ();
 			}
 			// Index 0 is the oldest position, so purple lags furthest behind and green least.
-			newGreen.transform.position = lastPoss.ElementAt (4);
-			newBlue.transform.position = lastPoss.ElementAt (2);
-			newPurlp.transform.position = lastPoss.ElementAt (0);
+			newGreen.transform.position = lastPositions.ElementAt (4);
+			newBlue.transform.position = lastPositions.ElementAt (2);
+			newPurple.transform.position = lastPositions.ElementAt (0);
 
 			// Each afterimage gets a larger z than the one before, placing them in a fixed order
 			// behind the ship.
 			newGreen.transform.position += new Vector3(0, 0, 0.1f);
 			newBlue.transform.position += new Vector3(0, 0, 0.2f);
-			newPurlp.transform.position += new Vector3(0, 0, 0.3f);
+			newPurple.transform.position += new Vector3(0, 0, 0.3f);
 
 			float localMagnitude = curspeed.magnitude;
 
@@ -213,27 +213,27 @@ public class PlayerScript : MonoBehaviour {
 			col.a = t*0.8f;
 			newBlue.renderer.material.color = col;
 
-			col = newPurlp.renderer.material.color;
+			col = newPurple.renderer.material.color;
 			col.a = t*0.6f;
-			newPurlp.renderer.material.color = col;
+			newPurple.renderer.material.color = col;
 			if(!newGreen.renderer.enabled)
 			{
 				newGreen.renderer.enabled = true;
 				newBlue.renderer.enabled = true;
-				newPurlp.renderer.enabled = true;
+				newPurple.renderer.enabled = true;
 			}
 		}
 		else
 		{
-			if(lastPoss.Count > 0)
+			if(lastPositions.Count > 0)
 			{
-				lastPoss.Clear();
+				lastPositions.Clear();
 			}
 			if(newGreen.renderer.enabled)
 			{
 				newGreen.renderer.enabled = false;
 				newBlue.renderer.enabled = false;
-				newPurlp.renderer.enabled = false;
+				newPurple.renderer.enabled = false;
 			}
 		}
 
@@ -259,9 +259,9 @@ public class PlayerScript : MonoBehaviour {
 				isPressed = true;
 			}
 
-			int curSoploId = GetCurSoploID();
+			int curNozzleId = GetCurNozzleID();
 
-			switch(curSoploId)
+			switch(curNozzleId)
 			{
 			case 1:
 				anim.SetBool("Left_Up", true);
@@ -301,16 +301,16 @@ public class PlayerScript : MonoBehaviour {
 			if (isPressed == true) {
 				float eps = 0.30f;
 				float c = 1.0f;
-				Vector2 tmpa = new Vector2 (mousePosDelta.x, mousePosDelta.y);
+				Vector2 lastDrag = new Vector2 (mousePosDelta.x, mousePosDelta.y);
 				// A release only counts as a swipe when the last frame's drag was long enough;
 				// slow releases give no boost.
-				if (tmpa.sqrMagnitude > eps) {
-					Vector2 tmpb = (new Vector2(
+				if (lastDrag.sqrMagnitude > eps) {
+					Vector2 boostDirection = (new Vector2(
 							lastMousePos.x - this.transform.position.x, lastMousePos.y- this.transform.position.y));
-					tmpb.Normalize();
+					boostDirection.Normalize();
 					// Projection of the last drag onto the direction from ship to finger, so only
 					// swipes away from the ship boost.
-					float scalarProd = Vector2.Dot(tmpb, tmpa);
+					float scalarProd = Vector2.Dot(boostDirection, lastDrag);
 					if (scalarProd > eps) {
 						// Boost speed grows with swipe strength: projection 1.3 gives (1.3 - 0.3 +
 						// 1) * 2.5 + 3 = 8, clamped to turboMaxSpeed 7.
@@ -322,11 +322,11 @@ public class PlayerScript : MonoBehaviour {
 						{
 							scalarProd = turboMaxSpeed;
 						}
-						tmpb = tmpb * scalarProd;
+						boostDirection = boostDirection * scalarProd;
 						// Both the direction and the added velocity are scaled by the boost speed;
 						// Going then clamps the result to maxspeed, which is set to the same
 						// value.
-						curspeed = curspeed + tmpb * scalarProd;
+						curspeed = curspeed + boostDirection * scalarProd;
 						turboCurStartSpeed = scalarProd;
 						maxspeed = scalarProd;
 						isTurbo = true;
@@ -394,9 +394,9 @@ public class PlayerScript : MonoBehaviour {
 	/// Maps this frame's input direction to a thruster layout: 0 means no input, 1 to 8 are angle
 	/// sectors in degrees. Exact sector borders (20, 70, 110, and so on) match no test and give 0.
 	/// </summary>
-	private int GetCurSoploID()
+	private int GetCurNozzleID()
 	{
-		int soploid = 0;
+		int nozzleId = 0;
 
 		if (curframespeedinc.sqrMagnitude > 0)
 		{
@@ -408,39 +408,39 @@ public class PlayerScript : MonoBehaviour {
 			
 			if (ang > 20 && ang < 70)
 			{
-				soploid = 1;
+				nozzleId = 1;
 			}
 			if (ang > 70 && ang < 110)
 			{
-				soploid = 2;
+				nozzleId = 2;
 			}
 			if (ang > 110 && ang < 160)
 			{
-				soploid = 3;
+				nozzleId = 3;
 			}
 			if (ang > 160 && ang < 200)
 			{
-				soploid = 4;
+				nozzleId = 4;
 			}
 			// Right-pointing input counts as sector 5, wrapping across 0 degrees.
 			if (ang < 20 || ang > 340)
 			{
-				soploid = 5;
+				nozzleId = 5;
 			}
 			if (ang > 250 && ang < 290)
 			{
-				soploid = 6;
+				nozzleId = 6;
 			}
 			if (ang > 200 && ang < 250)
 			{
-				soploid = 7;
+				nozzleId = 7;
 			}
 			if (ang > 290 && ang < 340)
 			{
-				soploid = 8;
+				nozzleId = 8;
 			}
 		}
-		return soploid;
+		return nozzleId;
 	}
 
 	public void Destroy(GameObject otherMeteor)

@@ -16,7 +16,7 @@ public class TutorialWindowScript : MonoBehaviour {
 	
 	private GameObject newBlue;
 	private GameObject newGreen;
-	private GameObject newPurpl;
+	private GameObject newPurple;
 	private GameObject newRama;
 	private GameObject Torbetec;
 	private GameObject Im;
@@ -80,11 +80,11 @@ public class TutorialWindowScript : MonoBehaviour {
 		
 		newBlue = transform.FindChild ("NewBlue").gameObject;
 		newGreen = transform.FindChild ("NewGreen").gameObject;
-		newPurpl = transform.FindChild ("NewPurlp").gameObject;
+		newPurple = transform.FindChild ("NewPurlp").gameObject;
 		
 		newBlue.renderer.enabled = false;
 		newGreen.renderer.enabled = false;
-		newPurpl.renderer.enabled = false;
+		newPurple.renderer.enabled = false;
 		
 		isMoving = false;
 		
@@ -302,7 +302,7 @@ public class TutorialWindowScript : MonoBehaviour {
 				
 				newBlue.renderer.enabled = true;
 				newGreen.renderer.enabled = true;
-				newPurpl.renderer.enabled = true;
+				newPurple.renderer.enabled = true;
 				
 				break;
 				
@@ -321,7 +321,7 @@ public class TutorialWindowScript : MonoBehaviour {
 				fingerScript.GetSetAnimId = 1;
 				newBlue.renderer.enabled = false;
 				newGreen.renderer.enabled = false;
-				newPurpl.renderer.enabled = false;
+				newPurple.renderer.enabled = false;
 				
 				NextStep();
 				
