@@ -159,11 +159,6 @@ public static class Example
 		return made;
 	}
 
-	static T Add<T>(GameObject to) where T : Component, new()
-	{
-		return to.AddComponent<T>();
-	}
-
 	static void Collider(GameObject to, float radius)
 	{
 		to.AddComponent<CircleCollider2D>().radius = radius;
@@ -187,64 +182,64 @@ public static class Example
 	static void BuildScene()
 	{
 		GameObject points = Prefab("Points");
-		Add<PointsScript>(points);
+		points.AddComponent<PointsScript>();
 		Clips(points, 1, "PointsDestroy", "plus10", "plus30", "plus128", "x2");
-		Add<Renderer>(points);
+		points.AddComponent<Renderer>();
 
 		GameObject superWords = Prefab("SuperWords");
-		Add<superWordsScript>(superWords);
+		superWords.AddComponent<superWordsScript>();
 		Clips(superWords, 1, "SuperWordsDestroy", "soclose", "perfect");
-		Add<Renderer>(superWords);
+		superWords.AddComponent<Renderer>();
 
 		GameObject dangerWord = Prefab("DangerWord");
-		Add<DangerWordScript>(dangerWord);
+		dangerWord.AddComponent<DangerWordScript>();
 		Clips(dangerWord, 1, "Destroy", "entry");
-		Add<Renderer>(dangerWord);
+		dangerWord.AddComponent<Renderer>();
 
 		GameObject meteor = Prefab("Meteor");
-		MeteorScript meteorScript = Add<MeteorScript>(meteor);
+		MeteorScript meteorScript = meteor.AddComponent<MeteorScript>();
 		meteorScript.points = points;
 		meteorScript.superwords = superWords;
 		Clips(meteor, 0.5f, "DestroyMeteorObject", "isDestroy", "destroyAnim");
-		Add<Renderer>(meteor);
+		meteor.AddComponent<Renderer>();
 		Collider(meteor, 1.0f);
 		foreach (string bubble in new[] { "TimeSlowBubble", "DoublePointsBubble" })
 		{
 			GameObject child = Make(bubble, meteor.transform, 0, 0, 0);
-			Add<Animator>(child);
-			Add<Renderer>(child);
+			child.AddComponent<Animator>();
+			child.AddComponent<Renderer>();
 		}
 
 		GameObject superMeteor = Prefab("SuperMeteor");
 		superMeteor.tag = "SuperMeteor";
-		Add<SuperMeteorScript>(superMeteor).dangerWord = dangerWord;
-		Add<Renderer>(superMeteor);
+		superMeteor.AddComponent<SuperMeteorScript>().dangerWord = dangerWord;
+		superMeteor.AddComponent<Renderer>();
 		Collider(superMeteor, 1.6f);
 
 		GameObject bonus = Prefab("Bonus");
-		Add<BonusScript>(bonus);
-		Add<Animator>(bonus);
-		Add<Renderer>(bonus);
+		bonus.AddComponent<BonusScript>();
+		bonus.AddComponent<Animator>();
+		bonus.AddComponent<Renderer>();
 		Collider(bonus, 0.4f);
 
 		GameObject tutorialWindow = Prefab("TutorialWindow");
-		Add<TutorialWindowScript>(tutorialWindow);
-		Add<Renderer>(tutorialWindow);
+		tutorialWindow.AddComponent<TutorialWindowScript>();
+		tutorialWindow.AddComponent<Renderer>();
 		GameObject finger = Make("Finger", tutorialWindow.transform, 3.1f, 2.1f, -1);
-		Add<FingerScript>(finger);
-		Add<Animator>(finger);
-		Add<Renderer>(finger);
+		finger.AddComponent<FingerScript>();
+		finger.AddComponent<Animator>();
+		finger.AddComponent<Renderer>();
 		GameObject tutorialPlayer = Make("TutorialPlayer", tutorialWindow.transform, -1.7f, -0.84f, -2);
-		Add<TutorialPlayerScript>(tutorialPlayer);
-		Add<Renderer>(tutorialPlayer);
+		tutorialPlayer.AddComponent<TutorialPlayerScript>();
+		tutorialPlayer.AddComponent<Renderer>();
 		foreach (string part in new[] { "im", "Torbetec", "Zenvenia", "TutorialBonus", "NewRama", "NewBlue", "NewGreen", "NewPurlp" })
 		{
-			Add<Renderer>(Make(part, tutorialWindow.transform, 0, 0, 0));
+			Make(part, tutorialWindow.transform, 0, 0, 0).AddComponent<Renderer>();
 		}
 
 		GameObject arrowBtn = Prefab("ArrowBtn");
-		Add<ArrowButtonScript>(arrowBtn);
-		Add<Renderer>(arrowBtn);
+		arrowBtn.AddComponent<ArrowButtonScript>();
+		arrowBtn.AddComponent<Renderer>();
 		Collider(arrowBtn, 0.6f);
 
 		GameObject[] stars = new GameObject[3];
@@ -252,70 +247,70 @@ public static class Example
 		for (int i = 0; i < 3; i++)
 		{
 			stars[i] = Prefab(starNames[i]);
-			Add<starScript>(stars[i]);
-			Add<Renderer>(stars[i]);
+			stars[i].AddComponent<starScript>();
+			stars[i].AddComponent<Renderer>();
 		}
 
 		GameObject comet = Prefab("Comet");
-		Add<cometScript>(comet);
-		Add<Renderer>(comet);
+		comet.AddComponent<cometScript>();
+		comet.AddComponent<Renderer>();
 
 		GameObject steam = Prefab("Steam");
-		Add<steamScript>(steam);
-		Add<Animator>(steam);
-		Add<Renderer>(steam);
+		steam.AddComponent<steamScript>();
+		steam.AddComponent<Animator>();
+		steam.AddComponent<Renderer>();
 
 		GameObject mainCamera = Make("Main Camera", null, 0, 0, -10);
 		mainCamera.tag = "MainCamera";
-		Add<Camera>(mainCamera).orthographicSize = 4;
+		mainCamera.AddComponent<Camera>().orthographicSize = 4;
 
 		GameObject gameManager = Make("GameManager", null, 0, 0, 0);
-		GameManagerScript gameManagerScript = Add<GameManagerScript>(gameManager);
-		Add<Renderer>(gameManager);
-		Add<Animator>(gameManager);
+		GameManagerScript gameManagerScript = gameManager.AddComponent<GameManagerScript>();
+		gameManager.AddComponent<Renderer>();
+		gameManager.AddComponent<Animator>();
 		GameObject goButton = Make("GoButton", gameManager.transform, 0, -1, -1);
-		Add<GoButtonScript>(goButton);
-		Add<Renderer>(goButton);
+		goButton.AddComponent<GoButtonScript>();
+		goButton.AddComponent<Renderer>();
 		Collider(goButton, 0.8f);
 		GameObject helpButton = Make("HelpButton", gameManager.transform, 0, -2.6f, -1);
-		Add<HelpButtonScript>(helpButton);
-		Add<Renderer>(helpButton);
+		helpButton.AddComponent<HelpButtonScript>();
+		helpButton.AddComponent<Renderer>();
 		Collider(helpButton, 0.6f);
 		GameObject shareBtn = Make("ShareBtn", gameManager.transform, 2.5f, -2.6f, -1);
-		Add<ShareBtnScript>(shareBtn);
-		Add<Renderer>(shareBtn);
+		shareBtn.AddComponent<ShareBtnScript>();
+		shareBtn.AddComponent<Renderer>();
 		Collider(shareBtn, 0.6f);
 
 		GameObject gameTitle = Make("GameTitle", null, 0, 2, 0);
-		Add<GameTitleScript>(gameTitle);
-		Add<Renderer>(gameTitle);
+		gameTitle.AddComponent<GameTitleScript>();
+		gameTitle.AddComponent<Renderer>();
 		Clips(gameTitle, 1, "EndAnimation", "First", "Second");
 
 		GameObject meteorManager = Make("MeteorManager", null, 0, 0, 0);
-		MeteorManagerScript meteorManagerScript = Add<MeteorManagerScript>(meteorManager);
+		MeteorManagerScript meteorManagerScript = meteorManager.AddComponent<MeteorManagerScript>();
 
 		GameObject tutorialManager = Make("TutorialManager", null, 0, 0, 0);
-		TutorialManagerScript tutorialManagerScript = Add<TutorialManagerScript>(tutorialManager);
+		TutorialManagerScript tutorialManagerScript = tutorialManager.AddComponent<TutorialManagerScript>();
 
 		GameObject player = Make("Player", null, 0, -2.5f, 0);
 		player.tag = "Player";
-		Add<PlayerScript>(player).tutorialManager = tutorialManager;
+		player.AddComponent<PlayerScript>().tutorialManager = tutorialManager;
 		Clips(player, 0.5f, "DestroyObject", "Destroy");
-		Add<Renderer>(player);
+		player.AddComponent<Renderer>();
 		Collider(player, 0.3f);
 		foreach (string afterimage in new[] { "NewBlue", "NewGreen", "NewPurlp" })
 		{
-			Add<Renderer>(Make(afterimage, player.transform, 0, 0, 0));
+			Make(afterimage, player.transform, 0, 0, 0).AddComponent<Renderer>();
 		}
 		foreach (string engine in new[] { "DownEngine1", "DownEngine2", "DownEngine3", "DownEngine4", "LeftEngine", "RightEngine" })
 		{
 			GameObject child = Make(engine, player.transform, 0, 0, 0);
-			Add<Animator>(child);
-			Add<EngineScript>(child);
+			child.AddComponent<Animator>();
+			child.AddComponent<EngineScript>();
 		}
-		Add<Animator>(Make("PlayerBonus", player.transform, 0, 0, 0));
+		Make("PlayerBonus", player.transform, 0, 0, 0).AddComponent<Animator>();
 
-		backgroundScript background = Add<backgroundScript>(Make("Background", null, 0, 0, 2));
+		backgroundScript background = Make("Background", null, 0, 0, 2).AddComponent<backgroundScript>();
 		background.starR = stars[0];
 		background.starG = stars[1];
 		background.starB = stars[2];
